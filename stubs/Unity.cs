@@ -226,8 +226,16 @@ namespace UnityEngine
         {
             foreach (Routine routine in routines.ToArray())
             {
-                if (!routine.owner || (Time.time >= routine.wakeAt && !Advance(routine)))
+                try
                 {
+                    if (!routine.owner || (Time.time >= routine.wakeAt && !Advance(routine)))
+                    {
+                        routines.Remove(routine);
+                    }
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e.GetType().Name + ": " + e.Message);
                     routines.Remove(routine);
                 }
             }

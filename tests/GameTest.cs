@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using FairyGUI;
@@ -54,6 +55,22 @@ namespace ILGame.Tests
         protected GameObject Panel(string child = null)
         {
             return child == null ? content.WebViewPanel : content.WebViewPanel.transform.Find(child).gameObject;
+        }
+
+        protected static string Printed(Action action)
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
         }
 
         protected static void Frame(float seconds = 0.02f)
