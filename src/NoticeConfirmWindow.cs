@@ -77,11 +77,13 @@ namespace ILGame
             contentPane.GetChild("txt_title").text = data.title;
             contentPane.GetChild("txt_message").text = data.message;
             contentPane.GetChild("btn_check").asButton.selected = false;
+            string item = "";
             if (data.itemData != null)
             {
                 ConfigItemVO itemVO = ConfigItemMgr.Ins.getVO(data.itemData.configId);
-                contentPane.GetChild("txt_item").text = (itemVO != null ? FGUIUtils.GetStringByLangID(itemVO.name) : "") + " x" + data.itemData.count;
+                item = (itemVO != null ? FGUIUtils.GetStringByLangID(itemVO.name) : "") + " x" + data.itemData.count;
             }
+            contentPane.GetChild("txt_item").text = item;
         }
 
         private void OnClickRight()

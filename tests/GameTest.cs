@@ -57,6 +57,11 @@ namespace ILGame.Tests
             return child == null ? content.WebViewPanel : content.WebViewPanel.transform.Find(child).gameObject;
         }
 
+        protected static GComponent Window(string name)
+        {
+            return ((Window)GRoot.inst.GetChild(name)).contentPane;
+        }
+
         protected static string Printed(Action action)
         {
             TextWriter console = Console.Out;
