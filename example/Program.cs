@@ -1,7 +1,8 @@
 // The host: it does Unity's part for the game's code. It sets the platform this run plays (the first
 // argument, WindowsEditor when none), puts the ILContent on a GameObject with a blank web view panel
 // and starts it, then runs each C# line typed at its prompt against the game's code, as the rest of the
-// game would call it, and steps one engine frame after each line with the real time elapsed.
+// game would call it. It steps the engine's frames with the real time elapsed: one as a line is read,
+// one after it runs.
 using System;
 using System.Diagnostics;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
@@ -25,16 +26,21 @@ ScriptOptions options = ScriptOptions.Default
         "Zero", "ZeroHot", "LitJson", "GameStone", "GameProtocol", "ILGame");
 ScriptState<object> state = null;
 Stopwatch clock = Stopwatch.StartNew();
-while (true)
+void Frame()
 {
     Time.Step((float)clock.Elapsed.TotalSeconds);
     clock.Restart();
+}
+Frame();
+while (true)
+{
     Console.Write("> ");
     string line = Console.ReadLine();
     if (line == null)
     {
         break;
     }
+    Frame();
     if (line.Trim().Length == 0)
     {
         continue;
@@ -55,6 +61,7 @@ while (true)
     {
         Console.WriteLine(e.GetType().Name + ": " + e.Message);
     }
+    Frame();
 }
 
 public class Host
