@@ -80,6 +80,15 @@ namespace ILGame
     public class ConfigItemMgr : ConfigMgr<ConfigItemMgr, ConfigItemVO>
     {
         protected override string file { get { return "item.json"; } }
+
+        /// <summary>
+        /// The item's name from the language table; empty for an id not in the item table.
+        /// </summary>
+        public string getName(int id)
+        {
+            ConfigItemVO itemVO = getVO(id);
+            return itemVO != null ? FGUIUtils.GetStringByLangID(itemVO.name) : "";
+        }
     }
 
     public class ConfigPetEquipVO

@@ -80,8 +80,7 @@ namespace ILGame
             string item = "";
             if (data.itemData != null)
             {
-                ConfigItemVO itemVO = ConfigItemMgr.Ins.getVO(data.itemData.configId);
-                item = (itemVO != null ? FGUIUtils.GetStringByLangID(itemVO.name) : "") + " x" + data.itemData.count;
+                item = ConfigItemMgr.Ins.getName(data.itemData.configId) + " x" + data.itemData.count;
             }
             contentPane.GetChild("txt_item").text = item;
         }

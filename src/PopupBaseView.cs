@@ -52,7 +52,7 @@ namespace ILGame
         {
             base.Show(id, tipsType, args);
             ConfigItemVO itemVO = ConfigItemMgr.Ins.getVO(id);
-            m_ui.GetChild("txt_name").text = itemVO != null ? FGUIUtils.GetStringByLangID(itemVO.name) : "";
+            m_ui.GetChild("txt_name").text = ConfigItemMgr.Ins.getName(id);
             m_ui.GetChild("txt_quality").text = itemVO != null ? itemVO.quality.ToString() : "";
         }
     }

@@ -15,8 +15,7 @@ namespace ILGame
     {
         public override void OnOpen(object[] args)
         {
-            ConfigItemVO itemVO = ConfigItemMgr.Ins.getVO((int)args[0]);
-            contentPane.GetChild("txt_name").text = itemVO != null ? FGUIUtils.GetStringByLangID(itemVO.name) : "";
+            contentPane.GetChild("txt_name").text = ConfigItemMgr.Ins.getName((int)args[0]);
             contentPane.GetChild("txt_count").text = args[1].ToString();
         }
     }
