@@ -132,9 +132,9 @@ namespace ILGame
             result.eventType = (int)SDKSystem.SDKEventType.ON_WEBVIEW_EVENT;
             if (message.Path.Equals("sendunitymessage"))
             {
-                // Reading Args by key throws if the page omits funcid or eventargs.
-                result.ext1 = message.Args["funcid"]; //调用函数名
-                result.ext2 = message.Args["eventargs"]; //调用的参数
+                // A page that omits funcid or eventargs leaves that field empty.
+                message.Args.TryGetValue("funcid", out result.ext1); //调用函数名
+                message.Args.TryGetValue("eventargs", out result.ext2); //调用的参数
             }
             WebviewMgr.Ins.OnWebviewEventFunc(result);
         }

@@ -164,7 +164,7 @@ namespace ILGame
         public void OpenNoticeConfirmWindowItemTips(int popTipsID = 0, Action btnRightEvent = null, Action btnLeftEvent = null, params object[] args)
         {
             // A key in tipsShowSettingDic means the player chose not to see this prompt again, so
-            // the dialog is skipped and the callbacks run directly.
+            // the dialog is skipped and the confirmed callback runs directly.
             if (!SettingModel.Ins.tipsShowSettingDic.ContainsKey(popTipsID))
             {
                 string messageStr = "";
@@ -200,16 +200,11 @@ namespace ILGame
             }
             else
             {
-                // On the skip path both callbacks run, right first and then left, so callers must
-                // not rely on only one of them firing.
+                // The player confirmed this prompt when choosing not to see it again, so only the
+                // right callback runs.
                 if (btnRightEvent != null)
                 {
                     btnRightEvent();
-                }
-
-                if (btnLeftEvent != null)
-                {
-                    btnLeftEvent();
                 }
             }
         }
@@ -246,11 +241,6 @@ namespace ILGame
                 if (btnRightEvent != null)
                 {
                     btnRightEvent();
-                }
-
-                if (btnLeftEvent != null)
-                {
-                    btnLeftEvent();
                 }
             }
         }

@@ -122,12 +122,13 @@ namespace ILGame
         }
 
         /// <summary>
-        /// The CLOSE_WEBVIEW event is sent on every call, even when the panel is being shown.
+        /// The CLOSE_WEBVIEW event is sent only when the panel is hidden.
         /// </summary>
         public void SetWebviewActive(bool isActive)
         {
             MyWebview.SetWebviewActive(isActive);
-            EventID.SDK_EVENT_WEBVIEW.gameEventNotifyAll((int)WebViewMsgEnum.CLOSE_WEBVIEW);
+            if (!isActive)
+                EventID.SDK_EVENT_WEBVIEW.gameEventNotifyAll((int)WebViewMsgEnum.CLOSE_WEBVIEW);
         }
         public void WebviewLoadUrl(string url)
         {

@@ -86,7 +86,7 @@ namespace ILGame.Tests
         }
 
         [Fact]
-        public void AConfirmedDontShowAgainSkipsTheDialogAndRunsRightThenLeft()
+        public void AConfirmedDontShowAgainSkipsTheDialogAndRunsOnlyRight()
         {
             List<string> ran = new List<string>();
             TipsMgr.Ins.OpenNoticeConfirmWindow(180047, () => ran.Add("right"), () => ran.Add("left"));
@@ -96,8 +96,10 @@ namespace ILGame.Tests
 
             TipsMgr.Ins.OpenNoticeConfirmWindow(180047, () => ran.Add("right"), () => ran.Add("left"));
 
+            TipsMgr.Ins.OpenNoticeConfirmWindowItemTips(180047, () => ran.Add("item right"), () => ran.Add("item left"));
+
             Assert.False(Singleton<WindowManager>.Instance.IsOpenWindow<NoticeConfirmWindow>());
-            Assert.Equal(new[] { "right", "left" }, ran);
+            Assert.Equal(new[] { "right", "item right" }, ran);
         }
 
         [Fact]

@@ -112,7 +112,7 @@ namespace ILGame.Tests
         }
 
         [Fact]
-        public void SetWebviewActiveShowsOrHidesThePanelAndSendsCloseWebviewEachTime()
+        public void SetWebviewActiveShowsOrHidesThePanelAndSendsCloseWebviewOnHide()
         {
             StartWithView(RuntimePlatform.WindowsEditor);
             List<object> sent = new List<object>();
@@ -123,7 +123,7 @@ namespace ILGame.Tests
             WebviewMgr.Ins.SetWebviewActive(false);
             Assert.False(Panel().activeSelf);
 
-            Assert.Equal(new object[] { (int)WebViewMsgEnum.CLOSE_WEBVIEW, (int)WebViewMsgEnum.CLOSE_WEBVIEW }, sent);
+            Assert.Equal(new object[] { (int)WebViewMsgEnum.CLOSE_WEBVIEW }, sent);
         }
 
         [Theory]
