@@ -185,8 +185,7 @@ namespace ILGame
             result.platform = (int)Application.platform;
             result.eventType = (int)SDKSystem.SDKEventType.ON_WEBVIEW_FINISHED;
             result.url = url;
-            // The status code is sent as text in ext1, because the result is serialized to JSON
-            // for the receiver.
+            // The status code is sent as text in ext1.
             result.ext1 = statusCode.ToString();
             WebviewMgr.Ins.OnWebviewEventFunc(result);
         }

@@ -10,10 +10,6 @@ using GameProtocol;
 
 namespace ILGame
 {
-    /// <summary>
-    /// The event data is serialized with LitJson in OnWebviewEventFunc, so the fields stay plain
-    /// public types.
-    /// </summary>
     public class WebviewEventResult
     {
         public int platform; //哪种平台
@@ -78,7 +74,6 @@ namespace ILGame
             if (sender is WebviewEventResult)
             {
                 WebviewEventResult result = sender as WebviewEventResult;
-                string resultjson = JsonMapper.ToJson(result);
                 // Only page message events are acted on; start, finish, progress and error results
                 // are ignored here.
                 if (result.eventType == (int)SDKSystem.SDKEventType.ON_WEBVIEW_EVENT)
