@@ -540,8 +540,8 @@ namespace ILGame
                         // 品质4及以上弹框提示
                         if (bagitem.ItemQuality >= 4)
                         {
-                            int issellItem = sellorDelete == 1 ? 180050 : 180047;
-                            TipsMgr.Ins.OpenNoticeConfirmWindow(issellItem, () =>
+                            int qualitySaleOrDeleteTip = sellorDelete == 1 ? 180050 : 180047;
+                            TipsMgr.Ins.OpenNoticeConfirmWindow(qualitySaleOrDeleteTip, () =>
                             {
                                 SellOrDelete(bagitem, sellorDelete, deleteCount);
                             });
